@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class AddScore : MonoBehaviour {
+
+	public ParticleSystem ps;
+
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		
+	}
+
+	void OnTriggerEnter(Collider c)
+	{
+		ps.Stop();
+		if(c.gameObject == GameObject.FindGameObjectWithTag("Bullet"))
+		{
+			GameObject bullet = c.gameObject;
+			Transform tr = bullet.transform;
+			// Each hit adds 100 per multiplier step; multiplier 3 adds 300.
+			ALL.score += 100 * ALL.multiplier;
+			ps.transform.position = tr.position;
+			Destroy(bullet);
+			ps.Play();
+		}	
+	}
+}
