@@ -19,7 +19,7 @@ public class AddScore : MonoBehaviour {
 	void OnTriggerEnter(Collider c)
 	{
 		ps.Stop();
-		if(c.gameObject == GameObject.FindGameObjectWithTag("Bullet"))
+		if(c.gameObject.tag == "Bullet")
 		{
 			GameObject bullet = c.gameObject;
 			Transform tr = bullet.transform;

@@ -19,7 +19,7 @@ public class Destroy : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter(Collider c)
 	{
-		if(c.gameObject == GameObject.FindGameObjectWithTag("Bullet"))
+		if(c.gameObject.tag == "Bullet")
 		{
 			GameObject bullet = c.gameObject;
 			Destroy(bullet);

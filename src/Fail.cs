@@ -20,7 +20,7 @@ public class Fail : MonoBehaviour {
 	void OnTriggerEnter(Collider c)
 	{
 		ps.Stop();
-		if(c.gameObject == GameObject.FindGameObjectWithTag("Bullet"))
+		if(c.gameObject.tag == "Bullet")
 		{
 			crash.Play();
 			GameObject bullet = c.gameObject;

@@ -222,7 +222,7 @@ public class TextMenu : MonoBehaviour
             Pr.pixelOffset = new Vector2(-Screen.width / 8f, Screen.height / 2.4f);
             v.pixelOffset = new Vector2(-Screen.width / 43, Screen.height / 3.3f);
             sg.pixelOffset = new Vector2(Screen.width / 5f, -Screen.height / 5.2f);
-            shop.pixelOffset = new Vector2(Screen.width, Screen.height);
+            shop.pixelOffset = new Vector2(-Screen.width / 2.2f, -Screen.height / 5.2f);
             Q.pixelOffset = new Vector2(Screen.width / 5f, -Screen.height / 3.4f);
             hs.pixelOffset= new Vector2(-Screen.width / 2.2f, -Screen.height / 3.4f);
            
@@ -267,14 +267,15 @@ public class TextMenu : MonoBehaviour
         rec = new Rect(Screen.width / 1.4f, Screen.height / 2.9f, Screen.width / 4, Screen.height / 9);
         if (GUI.Button(rec, "RESTART", gsforpause))
         {
-            GameObject a;
-            // FindGameObjectWithTag returns one object, so each press removes at most one Bullet
-            // and one PowerUp.
-            a=GameObject.FindGameObjectWithTag("Bullet");
-            GameObject b;
-            b = GameObject.FindGameObjectWithTag("PowerUp");
-            Destroy(a);
-            Destroy(b);
+            GameObject[] a;
+            // Every Bullet and PowerUp in flight is removed, so none reaches the new run.
+            a=GameObject.FindGameObjectsWithTag("Bullet");
+            GameObject[] b;
+            b = GameObject.FindGameObjectsWithTag("PowerUp");
+            foreach (GameObject o in a)
+                Destroy(o);
+            foreach (GameObject o in b)
+                Destroy(o);
             fon.pixelInset = new Rect(-10 * Screen.width, -Screen.height, 2 * Screen.width, 2 * Screen.height);
             paused = false;
             Time.timeScale = 1;
@@ -294,12 +295,14 @@ public class TextMenu : MonoBehaviour
         // one.
         if (GUI.Button(rec, "BACK TO MENU", gsforpause) && !anim.isPlaying)
         {
-            GameObject a;
-            a = GameObject.FindGameObjectWithTag("Bullet");
-            GameObject b;
-            b = GameObject.FindGameObjectWithTag("PowerUp");
-            Destroy(a);
-            Destroy(b);
+            GameObject[] a;
+            a = GameObject.FindGameObjectsWithTag("Bullet");
+            GameObject[] b;
+            b = GameObject.FindGameObjectsWithTag("PowerUp");
+            foreach (GameObject o in a)
+                Destroy(o);
+            foreach (GameObject o in b)
+                Destroy(o);
             Time.timeScale = 1;
             fon.pixelInset = new Rect(-10*Screen.width, -Screen.height, 2 * Screen.width, 2 * Screen.height);
             paused = false;

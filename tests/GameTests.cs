@@ -67,9 +67,9 @@ public class GameTests
         Launch();
         var screen = Shown();
         foreach (var shown in new[] { "text \"TITLE\" at 480 564", "text \"VERSION 1.0\" at 611 530", "text \"START\" at 896 142",
-            "text \"QUIT\" at 896 68", "text \"HIGHSCORE 0\" at 58 68", "texture \"buy\" at 10 443, 267 x 267" })
+            "text \"QUIT\" at 896 68", "text \"SHOP\" at 58 142", "text \"HIGHSCORE 0\" at 58 68", "texture \"buy\" at 10 443, 267 x 267" })
             Assert.Contains(shown, screen);
-        foreach (var hidden in new[] { "SHOP", "COINS", "BACK", "plus", "minusSec", "button" })
+        foreach (var hidden in new[] { "COINS", "BACK", "plus", "minusSec", "button" })
             Assert.DoesNotContain(hidden, screen);
         Assert.Equal(new[] { 0, 0, 0, 0, 0 }, new[] { ALL.coins, ALL.levelM, ALL.levelHP, ALL.levelSC, ALL.levelSEC });
         Assert.True(menu.aos.enabled);
@@ -140,6 +140,13 @@ public class GameTests
         Do("wait 1");
         Assert.Equal(0, Bullets());
         Assert.Equal((4, 100), (ALL.HP, ALL.score));
+        // With another bullet still in flight, each hit counts all the same.
+        UnityEngine.Object.Instantiate(menu.bullet, new Vector3(20, 0, 200), Quaternion.Identity);
+        Fire(0);
+        Fire(2);
+        UnityEngine.Object.Instantiate(menu.bullet, new Vector3(20, 0, 0), Quaternion.Identity);
+        Do("wait 1");
+        Assert.Equal((3, 200, 1), (ALL.HP, ALL.score, Bullets()));
     }
 
     [Fact]
@@ -185,7 +192,7 @@ public class GameTests
     public void Shop()
     {
         Launch(("Coins", 1000));
-        Do("key Q");
+        Do("tap 100 180");
         var screen = Shown();
         foreach (var shown in new[] { "text \" COINS : 1000\"", "texture \"plusM\"", "texture \"plusHP\"", "texture \"plusScore\"", "texture \"minusSec\"",
             "button \"BUY (COST 150)\"", "button \"BUY (COST 800)\"", "button \"BUY (COST 200)\"", "button \"BUY (COST 250)\"" })
@@ -314,14 +321,27 @@ public class GameTests
         Assert.Equal((score, timer, bullet), (ALL.score, Extra.timer, Host.scene.Single(o => o.name == "Bullet(Clone)").transform.position.z));
         ALL.multiplier = 7;
         ALL.HP = 2;
+        var extra = camera.GetComponent<Extra>();
+        void InFlight()
+        {
+            foreach (var o in new[] { menu.bullet, extra.ex[0], extra.ex[1] })
+                UnityEngine.Object.Instantiate(o, new Vector3(50, 1000, 1000), Quaternion.Identity);
+        }
+        InFlight();
         Do("tap 1000 420");
         Assert.False(TextMenu.paused);
         Assert.Equal((0, 2, 5, 20f, 1f), (ALL.score, ALL.multiplier, ALL.HP, Extra.timer, Time.timeScale));
         Assert.Equal(0, Bullets());
+        Assert.DoesNotContain(Host.scene, o => o.tag == "PowerUp");
         Do("wait 1.9");
         Assert.Equal(0, Bullets());
-        Do("tap 1230 670", "tap 1000 350", "wait 0.1");
+        Do("tap 1230 670");
+        InFlight();
+        InFlight();
+        Do("tap 1000 350", "wait 0.1");
         Assert.False(TextMenu.started);
+        Assert.Equal(0, Bullets());
+        Assert.DoesNotContain(Host.scene, o => o.tag == "PowerUp");
         Assert.Equal((0, 0), (ALL.coins, PlayerPrefs.GetInt("HighScore")));
         Assert.Contains("text \"START\"", Shown());
     }

@@ -41,14 +41,16 @@ public class GameObject : Object
 
     public T AddComponent<T>() where T : Component, new()
     {
+        Random.constructing = true;
         var c = new T { gameObject = this };
+        Random.constructing = false;
         components.Add(c);
         return c;
     }
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-    public static GameObject FindGameObjectWithTag(string tag) => Host.scene.Find(o => o.tag == tag);
+    public static GameObject[] FindGameObjectsWithTag(string tag) => Host.scene.FindAll(o => o.tag == tag).ToArray();
 }
 
 public class Component : Object

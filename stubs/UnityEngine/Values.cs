@@ -24,9 +24,12 @@ public struct Rect(float x, float y, float width, float height)
     public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
 }
 
+/// <summary>Like Unity's, it throws when called while a component is constructed, as in a field initializer.</summary>
 public static class Random
 {
-    static System.Random random = new System.Random();
+    internal static bool constructing;
+    static System.Random generator = new System.Random();
+    static System.Random random => constructing ? throw new InvalidOperationException("Random is not allowed in a constructor or field initializer; call it in Start") : generator;
 
     public static int Range(int min, int max) => random.Next(min, max);
 
