@@ -22,10 +22,9 @@ public class AddScore : MonoBehaviour {
 		if(c.gameObject.tag == "Bullet")
 		{
 			GameObject bullet = c.gameObject;
-			Transform tr = bullet.transform;
 			// Each hit adds 100 per multiplier step; multiplier 3 adds 300.
 			ALL.score += 100 * ALL.multiplier;
-			ps.transform.position = tr.position;
+			ps.transform.position = bullet.transform.position;
 			Destroy(bullet);
 			ps.Play();
 		}	

@@ -21,8 +21,7 @@ public class Destroy : MonoBehaviour {
 	{
 		if(c.gameObject.tag == "Bullet")
 		{
-			GameObject bullet = c.gameObject;
-			Destroy(bullet);
+			Destroy(c.gameObject);
 		}
 	}
 }

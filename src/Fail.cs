@@ -24,8 +24,7 @@ public class Fail : MonoBehaviour {
 		{
 			crash.Play();
 			GameObject bullet = c.gameObject;
-			Transform tr = bullet.transform;
-			ps.transform.position = tr.position;
+			ps.transform.position = bullet.transform.position;
 			Destroy(bullet);
 			ps.Play();
 			// Each bullet hit costs exactly one HP, with the crash sound and particles at the hit

@@ -267,14 +267,10 @@ public class TextMenu : MonoBehaviour
         rec = new Rect(Screen.width / 1.4f, Screen.height / 2.9f, Screen.width / 4, Screen.height / 9);
         if (GUI.Button(rec, "RESTART", gsforpause))
         {
-            GameObject[] a;
             // Every Bullet and PowerUp in flight is removed, so none reaches the new run.
-            a=GameObject.FindGameObjectsWithTag("Bullet");
-            GameObject[] b;
-            b = GameObject.FindGameObjectsWithTag("PowerUp");
-            foreach (GameObject o in a)
+            foreach (GameObject o in GameObject.FindGameObjectsWithTag("Bullet"))
                 Destroy(o);
-            foreach (GameObject o in b)
+            foreach (GameObject o in GameObject.FindGameObjectsWithTag("PowerUp"))
                 Destroy(o);
             fon.pixelInset = new Rect(-10 * Screen.width, -Screen.height, 2 * Screen.width, 2 * Screen.height);
             paused = false;
@@ -295,13 +291,9 @@ public class TextMenu : MonoBehaviour
         // one.
         if (GUI.Button(rec, "BACK TO MENU", gsforpause) && !anim.isPlaying)
         {
-            GameObject[] a;
-            a = GameObject.FindGameObjectsWithTag("Bullet");
-            GameObject[] b;
-            b = GameObject.FindGameObjectsWithTag("PowerUp");
-            foreach (GameObject o in a)
+            foreach (GameObject o in GameObject.FindGameObjectsWithTag("Bullet"))
                 Destroy(o);
-            foreach (GameObject o in b)
+            foreach (GameObject o in GameObject.FindGameObjectsWithTag("PowerUp"))
                 Destroy(o);
             Time.timeScale = 1;
             fon.pixelInset = new Rect(-10*Screen.width, -Screen.height, 2 * Screen.width, 2 * Screen.height);

@@ -33,8 +33,7 @@ public class XPowerUp : MonoBehaviour {
         if (c.gameObject.name.Equals("+X(Clone)"))
         {
             GameObject o = c.gameObject;
-            Transform t = o.transform;
-            ps.transform.position = t.position;
+            ps.transform.position = o.transform.position;
             tim = 1;
 
 
@@ -47,8 +46,7 @@ public class XPowerUp : MonoBehaviour {
         if (c.gameObject.name.Equals("X2(Clone)"))
         {
             GameObject o = c.gameObject;
-            Transform t = o.transform;
-            ps.transform.position = t.position;
+            ps.transform.position = o.transform.position;
             tim = 1;
             Destroy(o);
 
@@ -57,8 +55,7 @@ public class XPowerUp : MonoBehaviour {
         if (c.gameObject.name.Equals("+Score(Clone)"))
         {
             GameObject o = c.gameObject;
-            Transform t = o.transform;
-            ps.transform.position = t.position;
+            ps.transform.position = o.transform.position;
             tim = 1;
 
 
@@ -69,8 +66,7 @@ public class XPowerUp : MonoBehaviour {
 
         if (c.gameObject.name.Equals("+HP(Clone)"))
         {  GameObject o = c.gameObject;
-            Transform t = o.transform;
-            ps.transform.position = t.position;
+            ps.transform.position = o.transform.position;
             tim = 1;
             Destroy(o);
 
