@@ -25,8 +25,8 @@ public class TextMenu : MonoBehaviour
     public GUITexture fon;
 
     public Animation anim;
-    private bool a;
-    private bool b;
+    private bool startTapped;
+    private bool shopTapped;
     private bool isOnShop;
 
     public GameObject bullet;
@@ -124,8 +124,8 @@ public class TextMenu : MonoBehaviour
         }
 
       
-        // A touch only sets the a or b flag; the flag stays set until the animation stops, so a
-        // tap during an animation still acts once it ends.
+        // A touch only sets the startTapped or shopTapped flag; the flag stays set until the
+        // animation stops, so a tap during an animation still acts once it ends.
         for (int i = 0; i < Input.touchCount; i++)
         {
             Touch t = Input.touches[i];
@@ -136,20 +136,20 @@ public class TextMenu : MonoBehaviour
 
             if (Input.GetTouch(i).phase == TouchPhase.Began && sg.HitTest(t.position))
             {
-                a = true;
+                startTapped = true;
             }
             if (Input.GetTouch(i).phase == TouchPhase.Canceled && sg.HitTest(t.position))
             {
-                a = false;
+                startTapped = false;
             }
 
             if (Input.GetTouch(i).phase == TouchPhase.Began && shop.HitTest(t.position))
             {
-                b = true;
+                shopTapped = true;
             }
             if (Input.GetTouch(i).phase == TouchPhase.Canceled && shop.HitTest(t.position))
             {
-                b = false;
+                shopTapped = false;
             }
             if (Input.GetTouch(i).phase == TouchPhase.Began && Q.HitTest(t.position))
             {
@@ -174,7 +174,7 @@ public class TextMenu : MonoBehaviour
 
         // Run setup, e.g. levelM 2 gives multiplier 3, levelHP 1 gives 6 HP, and levelSEC 3 gives
         // a timer of 17.
-        if (a||Input.GetKeyDown(KeyCode.A))
+        if (startTapped||Input.GetKeyDown(KeyCode.A))
         {
             if (!anim.isPlaying)
             {
@@ -189,7 +189,7 @@ public class TextMenu : MonoBehaviour
                 Extra.timer = 20 - ALL.levelSEC;
                 anim.Play("AnimForCamera");
                 started = true;
-                a = false;
+                startTapped = false;
                 // Offsetting by the full screen size moves each menu text out of view.
                 Pr.pixelOffset = new Vector2(Screen.width, Screen.height);
                 v.pixelOffset = new Vector2(Screen.width, Screen.height);
@@ -199,13 +199,13 @@ public class TextMenu : MonoBehaviour
                 hs.pixelOffset = new Vector2(Screen.width, Screen.height);
             }
         }
-        if (b||Input.GetKeyDown(KeyCode.Q))
+        if (shopTapped||Input.GetKeyDown(KeyCode.Q))
         {
             if (!anim.isPlaying)
             {
                 isOnShop = true;
                 anim.Play("AnForShop1");
-                b = false;
+                shopTapped = false;
                 Pr.pixelOffset = new Vector2(Screen.width, Screen.height);
                 v.pixelOffset = new Vector2(Screen.width, Screen.height);
                 sg.pixelOffset = new Vector2(Screen.width, Screen.height);
