@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using Quaternion = System.Numerics.Quaternion;
 
-/// <summary>The jobs of ../shared/jobs.md and the rules they rest on, played through the example's scene.</summary>
+/// <summary>What the game does, and the rules it rests on, played through the example's scene.</summary>
 public class GameTests
 {
     StringWriter output;
